@@ -31,6 +31,15 @@ public class BuzzerManager : MonoBehaviour
 
     [SerializeField] private AudioSource ehhh;
 
+    private void Awake()
+    {
+        Instance = this;
+        buzzerButton.onClick.AddListener(() => {
+            if (Buzz())
+                actualBuzz();
+        });
+    }
+
     public void Start()
     {
         upY = top.position.y;
