@@ -26,6 +26,7 @@ public class NetCodeUI : MonoBehaviour
                 return;
             
             print("Disconnected");
+            CancelInvoke();
             // The server's disconnect reason carries the name check result: "no" marks the name as
             // taken, "yes" as allowed, anything else as no server.
             switch (NetworkManager.Singleton.DisconnectReason)
@@ -107,8 +108,8 @@ public class NetCodeUI : MonoBehaviour
         // handled in the callback above.
         NetworkManager.Singleton.StartClient();
         connected = true;
-        // If no answer arrives within 2 seconds the probe is shut down and shown as closed; when
-        // the callback already cleared connected, this call does nothing.
+        // If no answer arrives within 2 seconds the probe is shut down and shown as closed; the
+        // callback cancels this call.
         Invoke("DisconnectNoServer",2);
     }
     /// <summary>

@@ -8,11 +8,12 @@ namespace Unity.Netcode
         public event System.Action<ulong> OnClientDisconnectCallback;
         public ulong LocalClientId { get; }
         public string DisconnectReason => "";
+        public bool IsHost { get; private set; }
         bool connecting;
         public NetworkManager() => Singleton = this;
-        public void StartHost() { }
+        public void StartHost() => IsHost = true;
         public void StartClient() => connecting = true;
-        public void Shutdown() => connecting = false;
+        public void Shutdown() => connecting = IsHost = false;
         void Update()
         {
             if (!connecting) return;

@@ -64,6 +64,7 @@ namespace UnityEngine
         public static void print(object message) => System.Console.WriteLine(message);
         public static void Destroy(GameObject gameObject) => gameObject.transform.SetParent(null);
         public void Invoke(string methodName, float seconds) => invokes.Add((time + seconds, this, methodName));
+        public void CancelInvoke() => invokes.RemoveAll(i => i.target == this);
         // Loading a scene destroys the behaviours of the one before, with their pending Invokes.
         public static void UnloadScene() { added.Clear(); behaviours.Clear(); invokes.Clear(); }
         public static void Frame(float deltaTime)

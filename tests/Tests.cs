@@ -23,9 +23,11 @@ public class Tests
         scene.Do("name Zoe");
         Run(0.02f);
         scene.Do("join");
-        Run(2.1f);
         Assert.StartsWith(Menu + "shown |", scene.Status());
         Assert.Equal(0, scene.tabParent.childCount);
+        scene.Do("host");
+        Run(2.1f);
+        Assert.True(Unity.Netcode.NetworkManager.Singleton.IsHost);
     }
 
     [Fact]
