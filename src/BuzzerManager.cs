@@ -43,12 +43,11 @@ public class BuzzerManager : MonoBehaviour
     public void Start()
     {
         upY = top.position.y;
-        VolumeProfile profile = volume.profile;
         // Adds the override when the profile lacks one, so the saturation writes below always have
         // a target.
         if (!volume.profile.TryGet<ColorAdjustments>(out colorAdjustments))
         {
-            colorAdjustments = profile.Add<ColorAdjustments>(true);
+            colorAdjustments = volume.profile.Add<ColorAdjustments>(true);
         }
         
         Deactivate();
